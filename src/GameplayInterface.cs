@@ -207,7 +207,7 @@ public class GameplayInterface : MonoBehaviour {
             else if (levelFailedRestartButton.renderer.material.mainTexture == levelFailedRestartButtonOn)
             {
                 Time.timeScale = timeScale;
-                levelCompleteRestartButton.renderer.material.mainTexture = levelCompleteRestartButtonOff;
+                levelFailedRestartButton.renderer.material.mainTexture = levelFailedRestartButtonOff;
                 // Scene names are 1-based: package 0, level 2 loads "scene_level_1_3".
                 ao = Application.LoadLevelAsync("scene_level_" + (GlobalVars.currentPackage + 1) + "_" + (GlobalVars.currentLevel + 1));
                 preloader.SetActiveRecursively(true);
