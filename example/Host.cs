@@ -13,7 +13,13 @@ public static class Host
 
     public static void Main(string[] args)
     {
-        Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args.Length > 1 ? args[1] : "Android");
+        RuntimePlatform platform;
+        if (!Enum.TryParse(args.Length > 1 ? args[1] : "Android", out platform))
+        {
+            Console.WriteLine("platforms: " + string.Join(", ", Enum.GetNames(typeof(RuntimePlatform))));
+            return;
+        }
+        Application.platform = platform;
         LoadSaveData();
         if (!Start(args.Length > 0 ? args[0] : "scene_level_1_1", Console.Out))
             return;
