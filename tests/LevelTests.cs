@@ -141,8 +141,7 @@ public class LevelTests
     [Fact]
     public void WithoutSaveDataStarsAreWorkedOutAndNothingIsWritten()
     {
-        Play.Start();
-        File.Delete(Path.Combine(Application.persistentDataPath, "data.dat"));
+        Play.NewFolder();
         GlobalVars.gameData = null;
         Assert.True(Host.Start("scene_level_1_1", TextWriter.Null));
         GlobalVars.levelScore = 8000;
