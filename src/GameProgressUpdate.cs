@@ -34,9 +34,8 @@ public class GameProgressUpdate : MonoBehaviour {
     private void updateProgress()
     {
         
-        // Three stars only on an exact match with star3Value; a score above it falls through to
-        // the last branch and gets 0. With the defaults, 8500 gives 2 stars and 6999 gives 0.
-        if (GlobalVars.levelScore == GlobalVars.star3Value)
+        // Three stars from star3Value up. With the defaults, 8500 gives 2 stars and 6999 gives 0.
+        if (GlobalVars.levelScore >= GlobalVars.star3Value)
             GlobalVars.levelStars = 3;
         else if (GlobalVars.levelScore < GlobalVars.star3Value && GlobalVars.levelScore >= GlobalVars.star2Value)
             GlobalVars.levelStars = 2;

@@ -91,7 +91,7 @@ public class LevelTests
     [Fact]
     public void StarsFollowTheScore()
     {
-        foreach ((uint score, uint stars) in new[] { (10000u, 3u), (8000u, 2u), (7000u, 1u), (6999u, 0u) })
+        foreach ((uint score, uint stars) in new[] { (10500u, 3u), (10000u, 3u), (8000u, 2u), (7000u, 1u), (6999u, 0u) })
         {
             Play.Start();
             GlobalVars.levelScore = score;
