@@ -121,7 +121,7 @@ public class TouchCheck : MonoBehaviour
 					didHit = true;
 
 					// Если длина имени > длины окрываемой строки
-					if(hit.transform.parent.name.Length > 12){
+					if(hit.transform.parent != null && hit.transform.parent.name.Length > 12){
 						// Если начало имени пакета == окрываемой строке - возвращаем номер пакета
 		                if(hit.transform.parent.name.Substring(0, 13) == obj){
 							returnedValue = int.Parse(hit.transform.parent.name.Substring(13));
