@@ -8,7 +8,7 @@ public class FPSCounter
 	public float current;
 	
 	private float accum = 0.0f;
-	private int frames = 1;
+	private int frames = 0;
 	private float timeleft;
 	
 	private float delta;
