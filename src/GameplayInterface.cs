@@ -408,7 +408,7 @@ public class GameplayInterface : MonoBehaviour {
             pausePress = false;
             // Hides the popup by scaling it back to zero; the popup lock and the pausePress flag
             // are cleared so pausing works again.
-            iTween.ScaleTo(levelPause, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.3, "ignoretimescale", true, "easytype", "linear"));
+            iTween.ScaleTo(levelPause, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.3, "ignoretimescale", true, "easetype", "linear"));
         }
 
         if (touchButton.touch("LevelPauseLevelButton", "name"))
