@@ -279,7 +279,7 @@ public class GameplayInterface : MonoBehaviour {
                 // drives the count sound in GameMusic.
                 if (levelScoreAnimValue < GlobalVars.levelScore)
                 {
-                    levelScoreAnimValue += 100;
+                    levelScoreAnimValue = System.Math.Min(levelScoreAnimValue + 100, GlobalVars.levelScore);
                     GlobalVars.isAudioScoresCount = true;
                 }
                 else
