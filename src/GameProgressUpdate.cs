@@ -7,7 +7,7 @@ public class GameProgressUpdate : MonoBehaviour {
 
     SaveAndLoadData saveData;
 
-    bool flag = false;
+    bool isProgressUpdated = false;
 
 	// Use this for initialization
 	void Start () 
@@ -23,10 +23,10 @@ public class GameProgressUpdate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        // flag makes sure progress is saved only on the first frame that sees "WIN".
-        if (GlobalVars.gameState == "WIN" && !flag)
+        // isProgressUpdated makes sure progress is saved only on the first frame that sees "WIN".
+        if (GlobalVars.gameState == "WIN" && !isProgressUpdated)
         {
-            flag = true;
+            isProgressUpdated = true;
             updateProgress();
         }
 	}
