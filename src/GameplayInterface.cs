@@ -224,8 +224,7 @@ public class GameplayInterface : MonoBehaviour {
             if (isFinish == false)
             {
                 finishCloseAnim.Play("FinishBoxCloseAnim");
-                exSprite tmpBoxFinishPink = GameObject.Find("BoxFinishPink").GetComponent<exSprite>() as exSprite;
-                tmpBoxFinishPink.offset = new Vector2(0f, 4.5f); 
+                GameObject.Find("BoxFinishPink").GetComponent<exSprite>().offset = new Vector2(0f, 4.5f); 
                 isFinish = true;
                 GlobalVars.isFinishBoxAnimEnd = true;
             }
@@ -245,7 +244,7 @@ public class GameplayInterface : MonoBehaviour {
                     //Stars scale animation
                     for (uint i = 0; i < 3; i++)
                     {
-                        GameObject star = GameObject.Find("LevelComplete/PackStars/Star" + (i + 1)).gameObject;
+                        GameObject star = GameObject.Find("LevelComplete/PackStars/Star" + (i + 1));
                      
                         // Star delays are 4, 6 and 8 for stars 1 to 3; stars beyond levelStars are
                         // hidden.
@@ -256,7 +255,7 @@ public class GameplayInterface : MonoBehaviour {
                         }
                         else
                         {
-                            iTween.ScaleFrom(GameObject.Find("LevelComplete/PackStars/Star" + (i + 1)).gameObject,
+                            iTween.ScaleFrom(GameObject.Find("LevelComplete/PackStars/Star" + (i + 1)),
                                 iTween.Hash("scale", new Vector3(0, 0, 1), "easetype", "elastic", "time", 3, "delay", timeDelay));
                         }
                     }

@@ -65,8 +65,7 @@ public class SaveAndLoadData : MonoBehaviour
 		// Package constructors advance this counter. Without the reset, a second template would
 		// index past the 80 difficulties and throw.
 		currentLevelId = 0;
-		Data saveObj = new Data(levelsCount.Length);
-		return saveObj;
+		return new Data(levelsCount.Length);
 	}
 	
 	//очистка таблицы
