@@ -98,11 +98,11 @@ public static class Host
         return running;
     }
 
-    /// <summary>One frame; when a load ends in it, builds that scene. False when the example ends.</summary>
+    /// <summary>One frame; when a load ends in it, builds that scene and runs its first frame. False when the example ends.</summary>
     public static bool Frame(TextWriter output)
     {
         string loaded = Engine.Frame(FrameSeconds);
-        return loaded == null || Built(loaded, output);
+        return loaded == null || Built(loaded, output) && Frame(output);
     }
 
     static bool Built(string scene, TextWriter output)
