@@ -255,7 +255,7 @@ public class GameplayInterface : MonoBehaviour {
                         }
                         else
                         {
-                            iTween.ScaleFrom(GameObject.Find("LevelComplete/PackStars/Star" + (i + 1)),
+                            iTween.ScaleFrom(star,
                                 iTween.Hash("scale", new Vector3(0, 0, 1), "easetype", "elastic", "time", 3, "delay", timeDelay));
                         }
                     }
